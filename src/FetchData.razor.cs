@@ -8,6 +8,7 @@ using System.IO;
 using Newtonsoft.Json;
 using System.Security.Cryptography.X509Certificates;
 using Blazored.LocalStorage;
+using Microsoft.Extensions.Configuration;
 using Syncfusion.Blazor.Lists;
 
 namespace Progettto1.Pages
@@ -40,6 +41,9 @@ namespace Progettto1.Pages
 
         [Inject]
         private HttpClient Http { get; set; }
+
+        [Inject]
+        private IConfiguration Configuration { get; set; }
         private string Esito;
 
         private Evento risultato;
@@ -322,10 +326,10 @@ namespace Progettto1.Pages
        public async void OnChange(ChangeEventArgs e)
         {
             string email = await LocalStore.GetItemAsync<string>("Email");
-            // The service URL is appended to the relay host's path, so the relay forwards the
+            // Where EventiUrl appends the service URL to a relay host's path, the relay forwards the
             // request and the browser reads the relay's response.
             var returnMessage = await Http
-    .GetAsync("https://cors-anywhere.herokuapp.com/https://www.portal.example/ws_portal/apiPortal/Eventi");
+    .GetAsync(Configuration["EventiUrl"]);
             var returnString = await returnMessage.Content.ReadAsStringAsync();
 
 

@@ -1,5 +1,6 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.Extensions.Configuration;
 
 namespace Progettto1.Pages
 {
@@ -9,11 +10,14 @@ namespace Progettto1.Pages
     {
         private int currentCount = 0;
 
+        [Inject]
+        private IConfiguration Configuration { get; set; }
+
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
             // The iframe fills a container fixed at 400px high, and its content is loaded from the
-            // remote site.
-            builder.AddMarkupContent(0, "<div class=\"container-fluid\" style=\"height:400px\">\r\n           <iframe src=\"https://www.portal.example/focus_home_app.aspx\" style=\" width: 100%; height:100%; border: none\" allowfullscreen></iframe>\r\n    </div>");
+            // FocusUrl setting's address.
+            builder.AddMarkupContent(0, "<div class=\"container-fluid\" style=\"height:400px\">\r\n           <iframe src=\"" + Configuration["FocusUrl"] + "\" style=\" width: 100%; height:100%; border: none\" allowfullscreen></iframe>\r\n    </div>");
         }
 
         private void IncrementCount()
