@@ -1,9 +1,14 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
+using System.Threading;
+using System.Threading.Tasks;
 using Blazored.LocalStorage;
 using Bunit;
 using Microsoft.AspNetCore.Components;
+using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
+using Newtonsoft.Json;
 using Progettto1.Pages;
 using Xunit;
 
@@ -11,10 +16,16 @@ namespace Progettto1.Tests
 {
     public class PagesTests : BunitContext
     {
+        private const string EventiUrl = "http://portale.test/ws_portal/apiPortal/Eventi";
+        private const string FocusUrl = "http://portale.test/focus_home_app.aspx";
+        private readonly Portale portale = new Portale();
+
         public PagesTests()
         {
             JSInterop.Mode = JSRuntimeMode.Loose;
-            Services.AddTransient(sp => new HttpClient());
+            Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().AddInMemoryCollection(
+                new Dictionary<string, string> { ["EventiUrl"] = EventiUrl, ["FocusUrl"] = FocusUrl }).Build());
+            Services.AddTransient(sp => new HttpClient(portale, false));
             Services.AddBlazoredLocalStorage();
         }
 
@@ -39,6 +50,48 @@ namespace Progettto1.Tests
 
             Assert.Contains("Hello, world!", cut.Find("h1").TextContent);
             Assert.Equal("How is Blazor working for you?", cut.Find("strong").TextContent);
+        }
+
+        [Fact]
+        public void ChangingAPickerLoadsTheEventsFromTheConfiguredAddress()
+        {
+            var cut = Render<FetchData>();
+            Assert.Empty(cut.FindAll(".e-listview"));
+
+            cut.FindAll("select")[1].Change("Lazio");
+
+            cut.WaitForElement(".e-listview");
+            var richiesta = Assert.Single(portale.Richieste);
+            Assert.Equal(EventiUrl, richiesta.RequestUri.ToString());
+            Assert.Equal("basic USERNAME:PASSWORD", richiesta.Headers.Authorization.ToString());
+            Assert.Equal(new[] { "Primo convegno", "Secondo convegno" }, cut.FindAll(".e-list-item-header").Select(e => e.TextContent));
+            Assert.Equal(new[] { "Efficienza energetica", "Sicurezza" }, cut.FindAll(".e-list-content").Select(e => e.TextContent));
+            var immagine = Assert.Single(cut.FindAll("img"));
+            Assert.Equal(Services.GetRequiredService<NavigationManager>().BaseUri + "img/x.png", immagine.GetAttribute("src"));
+        }
+
+        [Fact]
+        public void FocusFramesTheConfiguredAddress()
+        {
+            var cut = Render<Focus>();
+
+            Assert.Equal(FocusUrl, cut.Find("iframe").GetAttribute("src"));
+        }
+
+        /// <summary>
+        /// Answers as the portal's events API does, with one JSON string holding the events' JSON.
+        /// </summary>
+        private class Portale : HttpMessageHandler
+        {
+            public readonly List<HttpRequestMessage> Richieste = new List<HttpRequestMessage>();
+
+            protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+            {
+                Richieste.Add(request);
+                var eventi = "{\"data\":[{\"idEvento\":1,\"DataInizio\":\"2027-02-10T09:30:00\",\"Titolo\":\"Primo convegno\",\"Sottotitolo\":\"Efficienza energetica\",\"Immagine\":\"~/img/x.png\"},"
+                    + "{\"idEvento\":2,\"DataInizio\":\"2027-03-04T14:00:00\",\"Titolo\":\"Secondo convegno\",\"Sottotitolo\":\"Sicurezza\",\"Immagine\":\"\"}]}";
+                return Task.FromResult(new HttpResponseMessage { Content = new StringContent(JsonConvert.ToString(eventi)) });
+            }
         }
     }
 }
