@@ -15,10 +15,8 @@ namespace Syncfusion.Blazor.Lists
         internal ListViewFieldSettings Fields;
         internal object Templates;
 
-        internal void Register(ListViewFieldSettings fields, object templates)
+        internal void Refresh()
         {
-            Fields = fields ?? Fields;
-            Templates = templates ?? Templates;
             StateHasChanged();
         }
     }
@@ -86,7 +84,8 @@ namespace Syncfusion.Blazor.Lists
 
         protected override void OnInitialized()
         {
-            Parent.Register(this, null);
+            Parent.Fields = this;
+            Parent.Refresh();
         }
     }
 
@@ -100,7 +99,8 @@ namespace Syncfusion.Blazor.Lists
 
         protected override void OnInitialized()
         {
-            Parent.Register(null, this);
+            Parent.Templates = this;
+            Parent.Refresh();
         }
     }
 }
