@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Net.Http;
+using System.Text;
 using System.IO;
 using Newtonsoft.Json;
 using System.Security.Cryptography.X509Certificates;
@@ -205,7 +206,7 @@ namespace Progettto1.Pages
                         itemBuilder.CloseElement();
                         itemBuilder.CloseElement();
 
-                        if (context.Immagine != "")
+                        if (!string.IsNullOrEmpty(context.Immagine))
                         {
                             itemBuilder.OpenElement(41, "img");
                             itemBuilder.AddAttribute(42, "class", "e-avatar");
@@ -316,29 +317,30 @@ namespace Progettto1.Pages
 
         };
             // This adds to the default headers of the injected client instance, so every later
-            // request sent through that instance carries this header.
-            Http.DefaultRequestHeaders.Add("Authorization", "basic USERNAME:PASSWORD");
+            // request sent through that instance carries this header: the EventiCredenziali setting's
+            // user:password pair in base64, as basic authentication requires.
+            Http.DefaultRequestHeaders.Add("Authorization", "basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(Configuration["EventiCredenziali"])));
         }
 
        /// <summary>
-       /// Without StateHasChanged at the end, nothing would re-render after the awaits.
+       /// The renderer awaits the returned task, so a failed load reaches it instead of ending the app.
        /// </summary>
-       public async void OnChange(ChangeEventArgs e)
+       public async Task OnChange(ChangeEventArgs e)
         {
             string email = await LocalStore.GetItemAsync<string>("Email");
             // Where EventiUrl appends the service URL to a relay host's path, the relay forwards the
             // request and the browser reads the relay's response.
             var returnMessage = await Http
     .GetAsync(Configuration["EventiUrl"]);
+            returnMessage.EnsureSuccessStatusCode();
             var returnString = await returnMessage.Content.ReadAsStringAsync();
 
 
-            // The body arrives as a quoted string holding escaped JSON. Every backslash is removed
-            // and the outer quotes are trimmed, e.g. "{\"data\":[]}" in quotes becomes
-            // {"data":[]}. Backslashes inside field values are removed too.
-            risultato = Newtonsoft.Json.JsonConvert.DeserializeObject<Evento>(returnString.Replace("\\", "").Trim('\"'));
-            // An empty or missing data array throws here, before StateHasChanged runs.
-            Esito = risultato.data[0].Oggetto;
+            // The body arrives as a JSON string holding the events' JSON, e.g. "{\"data\":[]}" in quotes:
+            // it is read as a string first, then that string as the events.
+            risultato = Newtonsoft.Json.JsonConvert.DeserializeObject<Evento>(Newtonsoft.Json.JsonConvert.DeserializeObject<string>(returnString));
+            // A missing data array throws here, before StateHasChanged runs.
+            Esito = risultato.data.Length > 0 ? risultato.data[0].Oggetto : null;
             StateHasChanged();
 
 

@@ -12,7 +12,7 @@ builder.Services.AddCors();
 var app = builder.Build();
 app.UseCors(policy => policy.AllowAnyOrigin().AllowAnyHeader());
 
-// Letters such as "à" stay as they are: the app removes every backslash before parsing.
+// Letters such as "à" are written as they are, not as \u escapes.
 var options = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 string InContentRoot(string name) => Path.Combine(app.Environment.ContentRootPath, name);
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
@@ -24,7 +25,7 @@ namespace Progettto1.Tests
         {
             JSInterop.Mode = JSRuntimeMode.Loose;
             Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().AddInMemoryCollection(
-                new Dictionary<string, string> { ["EventiUrl"] = EventiUrl, ["FocusUrl"] = FocusUrl }).Build());
+                new Dictionary<string, string> { ["EventiUrl"] = EventiUrl, ["FocusUrl"] = FocusUrl, ["EventiCredenziali"] = "USERNAME:PASSWORD" }).Build());
             Services.AddTransient(sp => new HttpClient(portale, false));
             Services.AddBlazoredLocalStorage();
         }
@@ -63,11 +64,28 @@ namespace Progettto1.Tests
             cut.WaitForElement(".e-listview");
             var richiesta = Assert.Single(portale.Richieste);
             Assert.Equal(EventiUrl, richiesta.RequestUri.ToString());
-            Assert.Equal("basic USERNAME:PASSWORD", richiesta.Headers.Authorization.ToString());
-            Assert.Equal(new[] { "Primo convegno", "Secondo convegno" }, cut.FindAll(".e-list-item-header").Select(e => e.TextContent));
-            Assert.Equal(new[] { "Efficienza energetica", "Sicurezza" }, cut.FindAll(".e-list-content").Select(e => e.TextContent));
+            Assert.Equal("basic VVNFUk5BTUU6UEFTU1dPUkQ=", richiesta.Headers.Authorization.ToString());
+            Assert.Equal(new[] { "Primo convegno", "Secondo convegno", "Terzo \"convegno\"" }, cut.FindAll(".e-list-item-header").Select(e => e.TextContent));
+            Assert.Equal(new[] { "Efficienza energetica", "Sicurezza", "Cantieri" }, cut.FindAll(".e-list-content").Select(e => e.TextContent));
             var immagine = Assert.Single(cut.FindAll("img"));
             Assert.Equal(Services.GetRequiredService<NavigationManager>().BaseUri + "img/x.png", immagine.GetAttribute("src"));
+        }
+
+        [Fact]
+        public async Task AFailedLoadReachesTheRendererAndAnEmptyOneListsNoEvents()
+        {
+            var cut = Render<FetchData>();
+
+            portale.Stato = HttpStatusCode.InternalServerError;
+            portale.Eventi = "";
+            await Assert.ThrowsAsync<HttpRequestException>(() => cut.FindAll("select")[0].ChangeAsync(new ChangeEventArgs { Value = "2" }));
+            Assert.Empty(cut.FindAll(".e-listview"));
+
+            portale.Stato = HttpStatusCode.OK;
+            portale.Eventi = JsonConvert.ToString("{\"data\":[]}");
+            await cut.FindAll("select")[0].ChangeAsync(new ChangeEventArgs { Value = "3" });
+            cut.WaitForElement(".e-listview");
+            Assert.Empty(cut.FindAll(".e-list-item-header"));
         }
 
         [Fact]
@@ -84,13 +102,15 @@ namespace Progettto1.Tests
         private class Portale : HttpMessageHandler
         {
             public readonly List<HttpRequestMessage> Richieste = new List<HttpRequestMessage>();
+            public HttpStatusCode Stato = HttpStatusCode.OK;
+            public string Eventi = JsonConvert.ToString("{\"data\":[{\"idEvento\":1,\"DataInizio\":\"2027-02-10T09:30:00\",\"Titolo\":\"Primo convegno\",\"Sottotitolo\":\"Efficienza energetica\",\"Immagine\":\"~/img/x.png\"},"
+                + "{\"idEvento\":2,\"DataInizio\":\"2027-03-04T14:00:00\",\"Titolo\":\"Secondo convegno\",\"Sottotitolo\":\"Sicurezza\",\"Immagine\":\"\"},"
+                + "{\"idEvento\":3,\"DataInizio\":\"2027-04-21T10:00:00\",\"Titolo\":\"Terzo \\\"convegno\\\"\",\"Sottotitolo\":\"Cantieri\"}]}");
 
             protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
             {
                 Richieste.Add(request);
-                var eventi = "{\"data\":[{\"idEvento\":1,\"DataInizio\":\"2027-02-10T09:30:00\",\"Titolo\":\"Primo convegno\",\"Sottotitolo\":\"Efficienza energetica\",\"Immagine\":\"~/img/x.png\"},"
-                    + "{\"idEvento\":2,\"DataInizio\":\"2027-03-04T14:00:00\",\"Titolo\":\"Secondo convegno\",\"Sottotitolo\":\"Sicurezza\",\"Immagine\":\"\"}]}";
-                return Task.FromResult(new HttpResponseMessage { Content = new StringContent(JsonConvert.ToString(eventi)) });
+                return Task.FromResult(new HttpResponseMessage(Stato) { Content = new StringContent(Eventi) });
             }
         }
     }
