@@ -1,7 +1,6 @@
 // Stands in for the portal's web server on this machine: it answers the events API from eventi.json, as
 // one JSON string holding the file's compact JSON, and serves the Focus page from focus_home_app.html.
 using System.IO;
-using System.Text.Encodings.Web;
 using System.Text.Json;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
@@ -12,14 +11,12 @@ builder.Services.AddCors();
 var app = builder.Build();
 app.UseCors(policy => policy.AllowAnyOrigin().AllowAnyHeader());
 
-// Letters such as "à" are written as they are, not as \u escapes.
-var options = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 string InContentRoot(string name) => Path.Combine(app.Environment.ContentRootPath, name);
 
 app.MapGet("/ws_portal/apiPortal/Eventi", () =>
 {
     var eventi = JsonSerializer.Deserialize<JsonElement>(File.ReadAllText(InContentRoot("eventi.json")));
-    return Results.Json(JsonSerializer.Serialize(eventi, options), options);
+    return Results.Json(JsonSerializer.Serialize(eventi));
 });
 app.MapGet("/focus_home_app.aspx", () => Results.Text(File.ReadAllText(InContentRoot("focus_home_app.html")), "text/html"));
 
