@@ -338,7 +338,7 @@ namespace Progettto1.Pages
 
             // The body arrives as a JSON string holding the events' JSON, e.g. "{\"data\":[]}" in quotes:
             // it is read as a string first, then that string as the events.
-            risultato = Newtonsoft.Json.JsonConvert.DeserializeObject<Evento>(Newtonsoft.Json.JsonConvert.DeserializeObject<string>(returnString));
+            risultato = JsonConvert.DeserializeObject<Evento>(JsonConvert.DeserializeObject<string>(returnString));
             // A missing data array throws here, before StateHasChanged runs.
             Esito = risultato.data.Length > 0 ? risultato.data[0].Oggetto : null;
             StateHasChanged();
