@@ -50,7 +50,7 @@ namespace Progettto1.Pages
         private Evento risultato;
         /// <summary>
         /// Newtonsoft matches JSON keys to these property names regardless of case. Keys absent
-        /// from the payload leave the default values, e.g. an empty Immagine becomes null.
+        /// from the payload leave the default values, e.g. a missing Immagine stays null.
         /// </summary>
         public class SingoloEvento
         {
